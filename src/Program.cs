@@ -48,8 +48,7 @@ namespace Game
             AppDomain.CurrentDomain.UnhandledException += (sender, e) =>
             {
                 Exception ex = (Exception)e.ExceptionObject;
-                // Logs each inner exception while unwrapping, so the outermost exception is never
-                // logged itself; the Fatal line below reports only the innermost one.
+                EasyGame.Log.Error("Error message: {0}\n\tCall Stack:{1}", ex.Message, ex.StackTrace);
                 while (ex.InnerException != null)
                 {
                     ex = ex.InnerException;

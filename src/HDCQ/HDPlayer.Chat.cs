@@ -1,0 +1,34 @@
+namespace HDCQ
+{
+    public partial class HDPlayer
+    {
+        public static List <BibiData> Bibis = new List <BibiData>();
+
+        /// <summary>Whether the player is sent the world chat.</summary>
+        public Task ChangeBibi(bool val)
+        {
+            Data.playerInfo.bibi = val;
+            return(Task.CompletedTask);
+        }
+
+        /// <summary>Says content on the world chat, unless the player is muted or the chat filter refuses it; the last 50 lines.</summary>
+        public Task <List <BibiData> > SendBibi(string content)
+        {
+            if (MuteList.Contains(PID.ToString()) || !GameTables.ChatFilter.Check(content))
+            {
+                return(Task.FromResult <List <BibiData> >(null));
+            }
+            var bibi = new BibiData { uid = PID, name = Data.playerInfo.name, content = content, time = DateTime.Now };
+            Bibis.Add(bibi);
+            if (Bibis.Count > 50)
+            {
+                Bibis.RemoveAt(0);
+            }
+            foreach (var player in Dao.AllPlayer.Values.Where(p => p.Online && p.Data.playerInfo.bibi && p != this))
+            {
+                player.Connection.OnBibi(bibi);
+            }
+            return(Task.FromResult(Bibis));
+        }
+    }
+}

@@ -1,0 +1,226 @@
+namespace HDCQ
+{
+    /// <summary>A player: what the service itself calls, and the helpers that the features share.</summary>
+    public partial class HDPlayer : User
+    {
+        public static bool IsJP;
+        public static HashSet <string> MuteList    = new HashSet <string>();
+        public static HashSet <string> IPBlockList = new HashSet <string>();
+
+        public long                 PID;
+        public account              account;
+        public PlayerData           Data;
+        public bool                 Online;
+        public Guild                Guild;
+        public HashSet <long>       orders = new HashSet <long>();
+        public ClientProxy          Connection;
+        public List <CSPvPRankData> CSPvPMatchList;
+        public MiningInfo           miningInfo;
+        public GuMuInfo             guMuInfo;
+
+        public HDPlayer(int uid, long pid) : base(uid)
+        {
+            PID        = pid;
+            Connection = new ClientProxy(this);
+        }
+
+        public static bool IsYahoo
+        {
+            get
+            {
+                return(!string.IsNullOrEmpty(YahooApi.ApiUrl));
+            }
+        }
+
+        public static bool HasPlayer(long pid)
+        {
+            return(Dao.AllPlayer.ContainsKey(pid));
+        }
+
+        public static HDPlayer GetPlayer(long pid)
+        {
+            return(Dao.AllPlayer[pid]);
+        }
+
+        /// <summary>A loaded player by its uid as text, or null.</summary>
+        public static HDPlayer FindPlayer(string uid)
+        {
+            return(Dao.AllPlayer.Values.FirstOrDefault(p => p.PID.ToString() == uid));
+        }
+
+        public async void Off()
+        {
+            Online = false;
+            try
+            {
+                await Data.SaveToDataBase();
+            }
+            catch (Exception ex)
+            {
+                Log.Error("save player {0} failed: {1}", PID, ex.Message);
+            }
+        }
+
+        public void OnNewUserLogin()
+        {
+            Data.playerInfo.gold    += GameTables.Const("新手金币");
+            Data.playerInfo.diamond += GameTables.Const("新手钻石");
+        }
+
+        public Task <LoginInitResult> Login()
+        {
+            if (IPBlockList.Contains(account.ip))
+            {
+                KickOut("IP封禁");
+                return(Task.FromResult <LoginInitResult>(null));
+            }
+            return(LoginInit());
+        }
+
+        public Task <LoginInitResult> CreateRole(string name, int icon)
+        {
+            if (!GameTables.NameFilter.Check(name))
+            {
+                return(Task.FromResult <LoginInitResult>(null));
+            }
+            Data.playerInfo.name = name;
+            Data.playerInfo.icon = icon;
+            return(LoginInit());
+        }
+
+        public void ResetMining(int killBossCount, List <int> states)
+        {
+            miningInfo = new MiningInfo { level = killBossCount, states = states };
+        }
+
+        public void ResetGuMu(int gumuId, List <int> states)
+        {
+            guMuInfo = new GuMuInfo { id = gumuId, states = states };
+        }
+
+        /// <summary>Turns to a new bingo page once every cell of the current one is lit.</summary>
+        public Bingo BingoChangePage()
+        {
+            var bingo = Data.activityInfo.bingo;
+            if (bingo.cells.Count >= GameTables.Const("宾果格数"))
+            {
+                bingo.page++;
+                bingo.cells.Clear();
+            }
+            return(bingo);
+        }
+
+        /// <summary>Keeps one progress entry for each camp of 多兵种闯关.</summary>
+        public void RefreshProgressCamp()
+        {
+            var camps = Data.activityInfo.ProgressCamp;
+            while (camps.Count < GameTables.Const("兵种数"))
+            {
+                camps.Add(0);
+            }
+        }
+
+        public void Recharge(int money, int diamonds, Operation operation, bool addVip, bool push)
+        {
+            var info     = Data.playerInfo;
+            var activity = Data.activityInfo;
+            info.diamond           += diamonds;
+            info.rechargeDiamond   += diamonds;
+            activity.rechargeGift  += diamonds;
+            activity.dailyRecharge += diamonds;
+            activity.disRecharge   += diamonds;
+            activity.weeklyRechargeCount++;
+            activity.rechargeRewardCount++;
+            if (addVip)
+            {
+                SetVipLevel();
+            }
+            Dao.OperationLog(UserType.Player, PID, operation, "充值", money, diamonds, info.diamond, "", "");
+            if (push)
+            {
+                Connection.OnPlayerInfo(info);
+            }
+        }
+
+        private void SetVipLevel()
+        {
+            Data.playerInfo.vip = GameTables.VIP.Where(v => v.Recharge <= Data.playerInfo.rechargeDiamond).Select(v => v.ID).DefaultIfEmpty().Max();
+        }
+
+        /// <summary>Counts what the player did of a limited (daily) type.</summary>
+        public void FinishedLimitedType(int type, int count)
+        {
+            var types = Data.playerServerData.limitedTypes;
+            types[type] = types.GetValueOrDefault(type) + count;
+        }
+
+        /// <summary>Japan: the diamonds are the platform's point balance.</summary>
+        public async Task PointQuery(bool push)
+        {
+            Data.playerInfo.diamond = await YahooApi.Query("point", PID);
+            if (push)
+            {
+                Connection.OnPlayerInfo(Data.playerInfo);
+            }
+        }
+
+        /// <summary>Japan: the VIP level follows all the points the player bought.</summary>
+        public async Task UpdateVipLevel(bool push)
+        {
+            Data.playerInfo.rechargeDiamond = await YahooApi.Query("total", PID);
+            SetVipLevel();
+            if (push)
+            {
+                Connection.OnPlayerInfo(Data.playerInfo);
+            }
+        }
+
+        public void ClearDataWhenNewDay()
+        {
+            Data.activityInfo.dailyRecharge = 0;
+            Data.playerServerData.limitedTypes.Clear();
+        }
+
+        public LoginInitResult PushInformationData()
+        {
+            return(new LoginInitResult { playerInfo = Data.playerInfo, activityInfo = Data.activityInfo });
+        }
+
+        /// <summary>The per-minute tick: an online player gets back a point of stamina.</summary>
+        public void Update()
+        {
+            if (Online && Data.playerInfo.physical < GameTables.Const("体力上限"))
+            {
+                Data.playerInfo.physical++;
+            }
+        }
+
+        public void AddItems(List <Item> items)
+        {
+            foreach (var item in items)
+            {
+                if (item.id == (int)ItemType.金钱)
+                {
+                    Data.playerInfo.gold += item.count;
+                }
+                else if (item.id == (int)ItemType.钻石)
+                {
+                    Data.playerInfo.diamond += item.count;
+                }
+                else
+                {
+                    var bag = Data.playerServerData.items;
+                    var own = bag.FirstOrDefault(i => i.id == item.id);
+                    if (own == null)
+                    {
+                        bag.Add(new Item(item.id, item.count));
+                    }
+                    else
+                    {
+                        own.count += item.count;
+                    }
+                }
+            }
+        }
+    }
+}
