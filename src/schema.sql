@@ -4,7 +4,7 @@ create table if not exists playerinfo (uid bigint primary key, name varchar(32),
     physical int, newGuide int, renameCount int, rGold int, bibi bool, gumuId int, oldGuMuId int, lootedGuMuId int, dailyLootedCount int,
     jinBi int, yinBi int, tongBi int, lootJinBi int, lootYinBi int, lootTongBi int, lootedJinBi int, lootedYinBi int, lootedTongBi int);
 create table if not exists activityinfo (uid bigint primary key, goldSpent int, diamondSpent int, spentAmount int, rechargeGift int, rechargeGiftState int,
-    dailyRecharge int, gifPackState int, spentGifState bigint, chineseValentineState text, acBattleCount int, acBattleBuyCount int, disRecharge int,
+    dailyRecharge int, gifPackState int, spentGifState int, chineseValentineState text, acBattleCount int, acBattleBuyCount int, disRecharge int,
     weeklyRechargeCount int, fesLimitGif int, diamondSpendMulti int, disRechargeState text, diamondSpendMultiState text, rechargeRewardCount int,
     firstRechargeAgain int, fesFreeId int, tenGetTicket int, tenGetmess int, comeback int, limitboss int, fesFreeTime datetime, trials text, bingo text,
     skyMini text, Halloween text, Xmas text, ProgressCamp text);

@@ -1,6 +1,5 @@
 namespace HDCQ
 {
-    /// <summary>Japan: the platform's point API, over HTTP.</summary>
     public static class YahooApi
     {
         public static string ApiUrl;

@@ -2,7 +2,6 @@ using System.Reflection;
 
 namespace HDCQ
 {
-    /// <summary>The loaded players, the accounts, the rank lists and the operation log.</summary>
     public static class Dao
     {
         public static Dictionary <long, HDPlayer> AllPlayer            = new Dictionary <long, HDPlayer>();

@@ -4,7 +4,6 @@ namespace HDCQ
     {
         public static List <BibiData> Bibis = new List <BibiData>();
 
-        /// <summary>Whether the player is sent the world chat.</summary>
         public Task ChangeBibi(bool val)
         {
             Data.playerInfo.bibi = val;

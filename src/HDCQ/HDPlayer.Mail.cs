@@ -7,7 +7,6 @@ namespace HDCQ
             return(Task.FromResult(Data.mails));
         }
 
-        /// <summary>Takes the items of a mail not yet taken.</summary>
         public Task <bool> GetMailItem(int id)
         {
             var mail = Data.mails.FirstOrDefault(m => m.id == id && m.state == 0);

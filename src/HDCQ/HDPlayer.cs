@@ -1,6 +1,5 @@
 namespace HDCQ
 {
-    /// <summary>A player: what the service itself calls, and the helpers that the features share.</summary>
     public partial class HDPlayer : User
     {
         public static bool IsJP;
@@ -42,7 +41,6 @@ namespace HDCQ
             return(Dao.AllPlayer[pid]);
         }
 
-        /// <summary>A loaded player by its uid as text, or null.</summary>
         public static HDPlayer FindPlayer(string uid)
         {
             return(Dao.AllPlayer.Values.FirstOrDefault(p => p.PID.ToString() == uid));
@@ -147,7 +145,6 @@ namespace HDCQ
             Data.playerInfo.vip = GameTables.VIP.Where(v => v.Recharge <= Data.playerInfo.rechargeDiamond).Select(v => v.ID).DefaultIfEmpty().Max();
         }
 
-        /// <summary>Counts what the player did of a limited (daily) type.</summary>
         public void FinishedLimitedType(int type, int count)
         {
             var types = Data.playerServerData.limitedTypes;

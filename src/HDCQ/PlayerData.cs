@@ -1,6 +1,5 @@
 namespace HDCQ
 {
-    /// <summary>What is kept of a player: one row in each player table, and its mails.</summary>
     public class PlayerData
     {
         public long             uid;
@@ -97,7 +96,6 @@ namespace HDCQ
             }
         }
 
-        /// <summary>A marquee to every online player.</summary>
         public static void SendZoumadeng(string content, string beginTime, string loop, string duration)
         {
             foreach (var player in Dao.AllPlayer.Values.Where(p => p.Online))

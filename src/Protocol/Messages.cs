@@ -55,8 +55,7 @@ namespace Server.Protocol
     public class ActivityInfo
     {
         public long         uid;
-        public int          GoldSpent, DiamondSpent, spentAmount, rechargeGift, rechargeGiftState, dailyRecharge, gifPackState;
-        public long         SpentGifState;
+        public int          GoldSpent, DiamondSpent, SpentGifState, spentAmount, rechargeGift, rechargeGiftState, dailyRecharge, gifPackState;
         public List <Item>  chineseValentineState = new List <Item>();
         public int          acBattleCount, acBattleBuyCount, disRecharge, weeklyRechargeCount, fesLimitGif, diamondSpendMulti;
         public List <Item>  disRechargeState       = new List <Item>();

@@ -21,7 +21,6 @@ namespace Server.Protocol
         }
     }
 
-    /// <summary>The pushes a player's client is sent.</summary>
     public class ClientProxy
     {
         private User user;

@@ -82,7 +82,6 @@ namespace EasyGame
     {
         public static Encoding encoding = Encoding.UTF8;
 
-        /// <summary>Reads a table whose first line names the fields of its rows.</summary>
         public static IList Read(Type type, string file)
         {
             var lines  = File.ReadAllLines(file, encoding).Where(l => l.Trim() != "").ToArray();

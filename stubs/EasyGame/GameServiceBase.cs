@@ -131,7 +131,6 @@ namespace EasyGame
         }
     }
 
-    /// <summary>A client connected through an agent; ID is the agent's connection uid.</summary>
     public class User
     {
         public static Dictionary <int, AgentConnection> Agents = new Dictionary <int, AgentConnection>();

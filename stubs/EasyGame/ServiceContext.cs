@@ -24,7 +24,6 @@ namespace HD
             queue.Add(() => callback(state));
         }
 
-        /// <summary>Runs posted work and timers on the calling thread until Exit.</summary>
         public void Run()
         {
             SetSynchronizationContext(this);

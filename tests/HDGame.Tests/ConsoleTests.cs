@@ -25,10 +25,13 @@ public class ConsoleTests
     {
         var log = Logged(() =>
         {
+            DatabaseMysql.ExecuteSQL("create database if not exists hdother;");
             Console.SetIn(new StringReader("DebugEnable true\nSetJP true\nSetYahoo http://127.0.0.1:19003\nSetVectorApi secret \"http://vector api\"\n"
-                                           + "SetServicePath s2\nSetJp true\nSetJP\nSetJP maybe\n"));
+                                           + "SetConnectionString \"" + Service.Server + ";Database=hdother\"\nSetServicePath s2\nSetJp true\nSetJP\nSetJP maybe\n"));
             Service.Context.LaunchCmdline(typeof(ICmdLine), Service.Game);
             Service.Until(() => Service.Game.serivcePath == "s2");
+            Assert.Equal("hdother", Service.Scalar <string>("select database() v;"));
+            Service.Cmd.SetConnectionString(Service.Server + ";Database=hdtest");
             Service.Do(() => Log.Debug("debug shown")).Wait();
             Service.Do(() => Service.Cmd.DebugEnable(false)).Wait();
             Service.Do(() => Log.Debug("debug hidden")).Wait();
