@@ -1,12 +1,11 @@
 #!/usr/bin/env bash
-# Starts MariaDB, the Hosts stand-in and the game service with its startup commands, then leaves the service's console to the operator.
 cd "$(dirname "$0")"
 DB="${HDGAME_DB:-Server=127.0.0.1;User ID=hd;Password=hd};Database=hdgame"
 service mariadb start > /dev/null
 mysql -e "create database if not exists hdgame; create user if not exists hd identified by 'hd'; grant all on *.* to hd;"
 mysql hdgame < src/schema.sql
 dotnet build HDGame.slnx -v q -nologo || exit 1
-dotnet stubs/Hosts/bin/Debug/net10.0/Hosts.dll 9000 9001 9002 9003 &
+dotnet stubs/Hosts/bin/Debug/net10.0/Hosts.dll &
 hosts=$!
 until (exec 3<> /dev/tcp/127.0.0.1/9000) 2> /dev/null; do sleep 0.2; done
 exec 3<&0

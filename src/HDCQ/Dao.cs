@@ -12,7 +12,6 @@ namespace HDCQ
         public static List <CSPvPRankData>        LootRankList, LootedRankList;
         private static List <operationlog>        operationLogs        = new List <operationlog>();
 
-        /// <summary>A replace statement of row's public fields into table; their values are added to args.</summary>
         public static string Replace(string table, object row, List <object> args)
         {
             var fields = row.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance);
@@ -50,7 +49,6 @@ namespace HDCQ
             ranksList[(int)RankType.消费排行] = DatabaseMysql.QueryObjects <RankData>("select p.uid playerid, p.name, a.spentAmount value from activityinfo a join playerinfo p on p.uid=a.uid;");
         }
 
-        /// <summary>Takes the loaded players' values into the rank list, then orders it by value.</summary>
         public static void SortRank(RankType type)
         {
             var list = ranksList[(int)type];
@@ -86,7 +84,6 @@ namespace HDCQ
             ranksList[(int)RankType.消费排行].Clear();
         }
 
-        /// <summary>The tombs of all players as get reads them, a loaded player's from memory, richest first.</summary>
         private static List <CSPvPRankData> LoadLoot(Func <PlayerInfo, CSPvPRankData> get)
         {
             return(DatabaseMysql.QueryObjects <PlayerInfo>("select * from playerinfo;").Select(i => AllPlayer.ContainsKey(i.uid) ? AllPlayer[i.uid].Data.playerInfo : i)

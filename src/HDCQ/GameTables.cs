@@ -65,7 +65,6 @@ namespace HDCQ
         }
     }
 
-    /// <summary>Refuses a text that holds one of the words of its file.</summary>
     public class Filter
     {
         private string[] words = new string[0];

@@ -29,7 +29,6 @@ namespace HDCQ
             return(Guilds.GetValueOrDefault(id));
         }
 
-        /// <summary>The guilds' timed work, each minute: what changed is saved.</summary>
         public static void Update()
         {
             foreach (var guild in Guilds.Values.Where(g => g.changed))

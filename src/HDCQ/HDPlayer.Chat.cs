@@ -10,7 +10,6 @@ namespace HDCQ
             return(Task.CompletedTask);
         }
 
-        /// <summary>Says content on the world chat, unless the player is muted or the chat filter refuses it; the last 50 lines.</summary>
         public Task <List <BibiData> > SendBibi(string content)
         {
             if (MuteList.Contains(PID.ToString()) || !GameTables.ChatFilter.Check(content))

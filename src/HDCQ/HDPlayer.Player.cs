@@ -12,7 +12,6 @@ namespace HDCQ
             return(Task.FromResult(Data.playerInfo));
         }
 
-        /// <summary>The red dots: how many mails are not yet taken.</summary>
         public Task <List <int> > GetInfoState()
         {
             return(Task.FromResult(new List <int> { Data.mails.Count(m => m.state == 0) }));
@@ -45,7 +44,6 @@ namespace HDCQ
             return(Task.CompletedTask);
         }
 
-        /// <summary>The first change of name is free.</summary>
         public Task <bool> ChangeUserName(string name)
         {
             if (Data.playerInfo.renameCount > 0 || !GameTables.NameFilter.Check(name))
@@ -57,7 +55,6 @@ namespace HDCQ
             return(Task.FromResult(true));
         }
 
-        /// <summary>A change of name for diamonds (常量 改名钻石): the diamonds left, or -1 when refused.</summary>
         public Task <int> RechangeUserName(string name)
         {
             var cost = GameTables.Const("改名钻石");
@@ -71,7 +68,6 @@ namespace HDCQ
             return(Task.FromResult(Data.playerInfo.diamond));
         }
 
-        /// <summary>A title of table 称号 whose VIP level the player has.</summary>
         public Task <bool> ChooseTitle(int title)
         {
             if (!GameTables.称号.Any(t => t.ID == title && t.Vip <= Data.playerInfo.vip))

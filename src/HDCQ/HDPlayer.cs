@@ -96,7 +96,6 @@ namespace HDCQ
             guMuInfo = new GuMuInfo { id = gumuId, states = states };
         }
 
-        /// <summary>Turns to a new bingo page once every cell of the current one is lit.</summary>
         public Bingo BingoChangePage()
         {
             var bingo = Data.activityInfo.bingo;
@@ -108,7 +107,6 @@ namespace HDCQ
             return(bingo);
         }
 
-        /// <summary>Keeps one progress entry for each camp of 多兵种闯关.</summary>
         public void RefreshProgressCamp()
         {
             var camps = Data.activityInfo.ProgressCamp;
@@ -183,7 +181,6 @@ namespace HDCQ
             return(new LoginInitResult { playerInfo = Data.playerInfo, activityInfo = Data.activityInfo });
         }
 
-        /// <summary>The per-minute tick: an online player gets back a point of stamina.</summary>
         public void Update()
         {
             if (Online && Data.playerInfo.physical < GameTables.Const("体力上限"))

@@ -72,14 +72,12 @@ namespace HDCQ
             return(DatabaseMysql.ExecuteSQLAsync(sql, args.ToArray()));
         }
 
-        /// <summary>A mail from the 邮件 template of its type, its content formatted with args.</summary>
         public static void SendMailToClient(MailType type, long uid, List <Item> items, params object[] args)
         {
             var template = GameTables.邮件.First(m => m.ID == (int)type);
             SendMailToClient(uid, template.Title, string.Format(template.Content, args), items);
         }
 
-        /// <summary>A loaded player finds the mail at once; another finds it in the database at its next login.</summary>
         public static void SendMailToClient(long uid, string title, string content, List <Item> items)
         {
             var mail = new Mail { uid = uid, title = title, content = content, items = items, time = DateTime.Now };

@@ -1,4 +1,3 @@
-// The messages and enums of the client calls.
 namespace Server.Protocol
 {
     public enum ActivityType

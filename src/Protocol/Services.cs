@@ -1,4 +1,3 @@
-// The client protocol: the services a client calls through the agent, and the pushes it is sent.
 namespace Server.Protocol
 {
     public interface IGameServiceImpl

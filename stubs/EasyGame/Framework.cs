@@ -134,7 +134,6 @@ namespace EasyGame
             return(Convert.ChangeType(value, type));
         }
 
-        /// <summary>Each row becomes a T; a column fills the public field of its name, ignoring case.</summary>
         public static List <T> QueryObjects <T>(string sql, params object[] args) where T : new()
         {
             var rows = new List <T>();

@@ -23,7 +23,6 @@ namespace EasyGame
 
     public class ServiceInfo
     {
-        public string Name;
         public string CustomInfo;
     }
 
@@ -171,7 +170,6 @@ namespace EasyGame
         }
     }
 
-    /// <summary>Dispatches a client's call by method name to the interface that impl implements.</summary>
     public class ServiceStub
     {
         public string  Name;
@@ -250,7 +248,6 @@ namespace EasyGame
             }
         }
 
-        /// <summary>A message the agent forwards from the client uid: login, logout or a call.</summary>
         internal async void Receive(AgentConnection agent, JObject message)
         {
             var uid   = (int)message["uid"];

@@ -55,7 +55,6 @@ namespace HD
             SetTimer(ms, Connection.CheckTimeouts);
         }
 
-        /// <summary>Reads commands from standard input: each line calls the method of that name on target.</summary>
         public void LaunchCmdline(Type commands, object target)
         {
             new Thread(() =>

@@ -29,11 +29,9 @@ namespace Hosts
         private static Dictionary <int, Peer> clients = new Dictionary <int, Peer>();
         private static int lastUid;
 
-        /// <summary>Arguments: the ports of the service manager, the agent for services, the agent for clients, the point API.</summary>
-        public static void Main(string[] args)
+        public static void Main()
         {
-            var ports = args.Select(int.Parse).Concat(new[] { 9000, 9001, 9002, 9003 }.Skip(args.Length)).ToArray();
-            Start(ports[0], ports[1], ports[2], ports[3]);
+            Start(9000, 9001, 9002, 9003);
             Thread.Sleep(Timeout.Infinite);
         }
 
@@ -109,7 +107,7 @@ namespace Hosts
             var agents = new JArray();
             if ((string)message["method"] == "GetServicesInfo" && "agent".StartsWith((string)message["args"][0]))
             {
-                agents.Add(new JObject { ["Name"] = "agent", ["CustomInfo"] = new JObject { ["Host"] = "127.0.0.1", ["Port"] = servicePort }.ToString(Formatting.None) });
+                agents.Add(new JObject { ["CustomInfo"] = new JObject { ["Host"] = "127.0.0.1", ["Port"] = servicePort }.ToString(Formatting.None) });
             }
             peer.Send(new JObject { ["rid"] = message["rid"], ["result"] = agents });
         }

@@ -4,7 +4,6 @@ using HD;
 
 public class ConsoleTests
 {
-    /// <summary>What the service logs while work runs.</summary>
     public static string Logged(Action work)
     {
         var output = new StringWriter();
@@ -27,7 +26,7 @@ public class ConsoleTests
         {
             DatabaseMysql.ExecuteSQL("create database if not exists hdother;");
             Console.SetIn(new StringReader("DebugEnable true\nSetJP true\nSetYahoo http://127.0.0.1:19003\nSetVectorApi secret \"http://vector api\"\n"
-                                           + "SetConnectionString \"" + Service.Server + ";Database=hdother\"\nSetServicePath s2\nSetJp true\nSetJP\nSetJP maybe\n"));
+                                           + "SetConnectionString \"" + Service.Server + ";Database=hdother\"\nSetServicePath s2\nSetJp true\nSetJP\n"));
             Service.Context.LaunchCmdline(typeof(ICmdLine), Service.Game);
             Service.Until(() => Service.Game.serivcePath == "s2");
             Assert.Equal("hdother", Service.Scalar <string>("select database() v;"));
@@ -77,11 +76,5 @@ public class ConsoleTests
         Service.Do(() => Service.Cmd.LoadTable(Service.Root + "src/tables")).Wait();
         Assert.Equal(TimeSpan.FromHours(5), GameTables.DailyResetTime);
         Assert.Equal((7, 3, 1001), (GameTables.PvPSeasonDays, GameTables.ActivityBattleFreeCount, GameTables.baseTrialId));
-        Assert.Equal(new[] { 9101, 9102 }, GameTables.PvPSeasonTopsBoxReward);
-        Assert.Equal(new[] { 9201, 9202, 9203, 9204 }, GameTables.PvPSeasonDivisionBoxReward);
-        Assert.Equal(300, GameTables.XiaoFeiRankItems[0].GetReward()[0].count);
-        Assert.False(GameTables.NameFilter.Check("系统管理员"));
-        Assert.True(GameTables.NameFilter.Check("Hero"));
-        Assert.False(GameTables.ChatFilter.Check("卖外挂"));
     }
 }

@@ -6,8 +6,8 @@ public class NewDayTests
         using var top      = new Client();
         using var second   = new Client();
         using var unranked = new Client();
-        DatabaseMysql.ExecuteSQL("update pvpdata set Division=2, DivisionCount=400 where uid=@p0; update pvpdata set Division=1, DivisionCount=150 where uid=@p1;"
-                                 + " update playerinfo set oldGuMuId=2, lootJinBi=7, gumuId=3, jinBi=10 where uid=@p0;", top.Account, second.Account);
+        DatabaseMysql.ExecuteSQL("update pvpdata set Division=2, DivisionCount=400 where uid=@p0; update playerinfo set oldGuMuId=2, lootJinBi=7, gumuId=3, jinBi=10 where uid=@p0;",
+                                 top.Account);
         var resetNum = Global.ResetNum;
         Service.Do(() =>
         {

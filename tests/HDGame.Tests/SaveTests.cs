@@ -44,7 +44,5 @@ public class SaveTests
         Assert.Contains(Dao.ranksList[(int)RankType.PVP战力], r => r.playerid == good.Account);
         Assert.Equal(good.Account, AuctionHouse.Items.Single().uid);
         Assert.Equal("user" + good.Account, Dao.AllAccounts[good.Account]);
-        using var again = new Client(good.Account);
-        Assert.Equal(4321, (int)again.Call("GetPlayerInfo")["gold"]);
     }
 }

@@ -5,7 +5,6 @@ using Newtonsoft.Json;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>The one service of the tests, joined as Program and start.sh join it, on the Hosts stand-in at ports 19000-19003.</summary>
 internal static class Service
 {
     public static readonly string         Root    = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../"));
@@ -34,7 +33,6 @@ internal static class Service
         Get(() => cmd.Launch("agent")).Result.Wait();
     }
 
-    /// <summary>Runs work on the service's main loop.</summary>
     public static Task <T> Get <T>(Func <T> work)
     {
         var done = new TaskCompletionSource <T>();
@@ -61,7 +59,6 @@ internal static class Service
         }));
     }
 
-    /// <summary>Waits until done holds on the main loop.</summary>
     public static void Until(Func <bool> done)
     {
         for (var i = 0; i < 100 && !Get(done).Result; i++)
@@ -71,7 +68,6 @@ internal static class Service
         Assert.True(Get(done).Result);
     }
 
-    /// <summary>Fires every timer that Launch started, at once.</summary>
     public static void Tick()
     {
         Context.timers.ForEach(t => t.Change(0, 60000));
@@ -95,7 +91,6 @@ internal static class Service
     }
 }
 
-/// <summary>A player's client on the agent's client port.</summary>
 public class Client : IDisposable
 {
     public readonly long    Account;
@@ -140,7 +135,6 @@ public class Client : IDisposable
         return(CallOn("IHdGameService", method, args));
     }
 
-    /// <summary>The call's result; pushes that come first are kept in Pushes.</summary>
     public JToken CallOn(string service, string method, params object[] args)
     {
         Send(new JObject { ["id"] = ++id, ["service"] = service, ["method"] = method, ["args"] = JArray.FromObject(args) });
@@ -158,7 +152,6 @@ public class Client : IDisposable
         return(null);
     }
 
-    /// <summary>The push of that name (or the kick), from those kept or the next to come.</summary>
     public JObject Push(string name)
     {
         Func <JObject, bool> match = p => (string)p["push"] == name || p[name] != null;
