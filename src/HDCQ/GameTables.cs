@@ -12,6 +12,9 @@ namespace HDCQ
         public static List <table_VIP>          VIP;
         public static List <table_称号>         称号;
         public static List <table_头像>         头像;
+        public static List <table_道具>         道具;
+        public static List <table_任务>         任务;
+        public static List <table_商店>         商店;
 
         public static Filter                    NameFilter = new Filter();
         public static Filter                    ChatFilter = new Filter();
@@ -57,6 +60,11 @@ namespace HDCQ
         public static int Const(string name)
         {
             return(int.Parse(Constant(name)));
+        }
+
+        public static List <Item> Items(string text)
+        {
+            return(text.Split(';').Select(r => r.Split(':')).Select(r => new Item(int.Parse(r[0]), int.Parse(r[1]))).ToList());
         }
 
         public static table_体验 GetTiYanData(int id)
@@ -112,10 +120,9 @@ namespace HDCQ
         public int    ID;
         public string Reward;
 
-        /// <summary>Reward is "item:count;item:count".</summary>
         public List <Item> GetReward()
         {
-            return(Reward.Split(';').Select(r => r.Split(':')).Select(r => new Item(int.Parse(r[0]), int.Parse(r[1]))).ToList());
+            return(GameTables.Items(Reward));
         }
     }
 
@@ -132,5 +139,23 @@ namespace HDCQ
     public class table_头像
     {
         public int ID;
+    }
+
+    public class table_道具
+    {
+        public int    ID, Price;
+        public string Reward;
+    }
+
+    public class table_任务
+    {
+        public int    ID, Target;
+        public bool   Daily;
+        public string Reward;
+    }
+
+    public class table_商店 : Shop
+    {
+        public int Shop;
     }
 }

@@ -2,12 +2,59 @@ namespace HDCQ
 {
     public partial class HDPlayer
     {
-        public Task <List <Item> > GetItems() => throw new NotImplementedException();
-        public Task <List <int> > GetBattleItems() => throw new NotImplementedException();
-        public Task <bool> SetBattleItems(int[] arrs) => throw new NotImplementedException();
-        public Task UseBattleItems(int itemid) => throw new NotImplementedException();
-        public Task <List <Item> > GetFixedPresents(int presentId) => throw new NotImplementedException();
-        public Task <bool> SellItems(Item[] ids) => throw new NotImplementedException();
-        public List <Item> ChangeItem(int id, int count) => throw new NotImplementedException();
+        public async Task <List <Item> > GetItems()
+        {
+            return(Data.playerServerData.items);
+        }
+
+        public async Task <List <int> > GetBattleItems()
+        {
+            return(Data.playerServerData.battleItems);
+        }
+
+        public async Task <bool> SetBattleItems(int[] arrs)
+        {
+            if (arrs.Length > GameTables.Const("战斗道具数"))
+            {
+                return(false);
+            }
+            Data.playerServerData.battleItems = arrs.ToList();
+            return(true);
+        }
+
+        public async Task UseBattleItems(int itemid)
+        {
+            Pay(itemid, 1);
+        }
+
+        public async Task <List <Item> > GetFixedPresents(int presentId)
+        {
+            return(ChangeItem(presentId, 1));
+        }
+
+        public async Task <bool> SellItems(Item[] ids)
+        {
+            if (!ids.All(i => Has(i.id, i.count)))
+            {
+                return(false);
+            }
+            foreach (var item in ids)
+            {
+                Pay(item.id, item.count);
+                Data.playerInfo.gold += GameTables.道具.Find(i => i.ID == item.id).Price * item.count;
+            }
+            return(true);
+        }
+
+        public List <Item> ChangeItem(int id, int count)
+        {
+            var items = GameTables.Items(GameTables.道具.Find(i => i.ID == id).Reward).Select(i => new Item(i.id, i.count * count)).ToList();
+            if (!Pay(id, count))
+            {
+                return(null);
+            }
+            AddItems(items);
+            return(items);
+        }
     }
 }

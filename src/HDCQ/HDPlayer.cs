@@ -174,6 +174,8 @@ namespace HDCQ
         {
             Data.activityInfo.dailyRecharge = 0;
             Data.playerServerData.limitedTypes.Clear();
+            Data.playerServerData.daily.Clear();
+            Data.playerServerData.quests.RemoveAll(q => GameTables.任务.First(r => r.ID == q.id).Daily);
         }
 
         public LoginInitResult PushInformationData()
@@ -215,6 +217,22 @@ namespace HDCQ
                     }
                 }
             }
+        }
+
+        public bool Has(int id, int count)
+        {
+            return((id == 1 ? Data.playerInfo.gold : id == 2 ? Data.playerInfo.diamond : Data.playerServerData.items.Where(i => i.id == id).Sum(i => i.count)) >= count);
+        }
+
+        public bool Pay(int id, int count)
+        {
+            if (!Has(id, count))
+            {
+                return(false);
+            }
+            AddItems(new List <Item> { new Item(id, -count) });
+            Data.playerServerData.items.RemoveAll(i => i.count == 0);
+            return(true);
         }
     }
 }

@@ -107,11 +107,15 @@ namespace HDCQ
     /// <summary>What the server keeps of a player and the client is not shown.</summary>
     public class PlayerServerData
     {
-        public long                  uid;
-        public int                   killBossCount;
-        public List <int>            states       = new List <int>();
-        public List <int>            guMuStates   = new List <int>();
-        public Dictionary <int, int> limitedTypes = new Dictionary <int, int>();
-        public List <Item>           items        = new List <Item>();
+        public long                     uid;
+        public int                      killBossCount;
+        public List <int>               states       = new List <int>();
+        public List <int>               guMuStates   = new List <int>();
+        public Dictionary <int, int>    limitedTypes = new Dictionary <int, int>();
+        public List <Item>              items        = new List <Item>();
+        public Dictionary <string, int> daily        = new Dictionary <string, int>();
+        public List <Quest>             quests       = new List <Quest>();
+        public List <int>               battleItems  = new List <int>();
+        public MysteryShopInfo          mysteryShop  = new MysteryShopInfo();
     }
 }

@@ -153,6 +153,22 @@ namespace Server.Protocol
         public long uid;
     }
 
+    public class Quest
+    {
+        public int  id, progress;
+        public bool done;
+    }
+
+    public class Shop
+    {
+        public int ID, Item, Count, Currency, Price;
+    }
+
+    public class MysteryShopInfo
+    {
+        public List <int> ids;
+    }
+
     public class AutoTowerResult { }
     public class BattleDataRecive { }
     public class BattleEndResult { }
@@ -177,13 +193,10 @@ namespace Server.Protocol
     public class Mining { }
     public class MiningDig { }
     public class MoneyTree { }
-    public class MysteryShopInfo { }
     public class Notice { }
     public class OccupyInfo { }
     public class PvPMatch { }
     public class PvPRecord { }
-    public class Quest { }
-    public class Shop { }
     public class SkyIslandProgress { }
     public class StartAutoDig { }
     public class TenGetRet { }

@@ -24,9 +24,9 @@ public class ConsoleTests
     {
         var log = Logged(() =>
         {
-            DatabaseMysql.ExecuteSQL("create database if not exists hdother;");
             Console.SetIn(new StringReader("DebugEnable true\nSetJP true\nSetYahoo http://127.0.0.1:19003\nSetVectorApi secret \"http://vector api\"\n"
                                            + "SetConnectionString \"" + Service.Server + ";Database=hdother\"\nSetServicePath s2\nSetJp true\nSetJP\n"));
+            DatabaseMysql.ExecuteSQL("create database if not exists hdother;");
             Service.Context.LaunchCmdline(typeof(ICmdLine), Service.Game);
             Service.Until(() => Service.Game.serivcePath == "s2");
             Assert.Equal("hdother", Service.Scalar <string>("select database() v;"));

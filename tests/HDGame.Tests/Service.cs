@@ -119,6 +119,16 @@ public class Client : IDisposable
         }
     }
 
+    public bool Ok(string method, params object[] args)
+    {
+        return((bool)Call(method, args));
+    }
+
+    public void Give(int id, int count)
+    {
+        Service.Do(() => Player.AddItems(new List <Item> { new Item(id, count) })).Wait();
+    }
+
     private void Send(JObject message)
     {
         writer.WriteLine(message.ToString(Formatting.None));
