@@ -8,7 +8,7 @@ namespace HDCQ
         public static Dictionary <long, string>   AllAccounts          = new Dictionary <long, string>();
         public static List <activity>             AllCurrentActivities = new List <activity>();
         public static List <RankData>[]           ranksList            = Enum.GetValues <RankType>().Select(t => new List <RankData>()).ToArray();
-        public static bool[]                      rankListDirty        = new bool[ranksList.Length];
+        public static bool[]                      rankListDirty        = ranksList.Select(r => true).ToArray();
         public static List <CSPvPRankData>        LootRankList, LootedRankList;
         private static List <operationlog>        operationLogs        = new List <operationlog>();
 

@@ -15,6 +15,11 @@ namespace HDCQ
         public static List <table_道具>         道具;
         public static List <table_任务>         任务;
         public static List <table_商店>         商店;
+        public static List <table_关卡>         关卡;
+        public static List <table_远征>         远征;
+        public static List <table_英雄>         英雄;
+        public static List <table_装备>         装备;
+        public static List <table_皮肤>         皮肤;
 
         public static Filter                    NameFilter = new Filter();
         public static Filter                    ChatFilter = new Filter();
@@ -157,5 +162,33 @@ namespace HDCQ
     public class table_商店 : Shop
     {
         public int Shop;
+    }
+
+    public class table_关卡
+    {
+        public int    ID, Chapter, Physical;
+        public string Reward;
+    }
+
+    public class table_远征
+    {
+        public int    ID, Minutes;
+        public string Reward;
+    }
+
+    public class table_英雄
+    {
+        public int ID;
+    }
+
+    public class table_装备
+    {
+        public int    ID, Hero;
+        public string Cost, Sell;
+    }
+
+    public class table_皮肤
+    {
+        public int ID, Hero, Price;
     }
 }

@@ -34,15 +34,11 @@ namespace HDCQ
 
         public async Task <bool> SellItems(Item[] ids)
         {
-            if (!ids.All(i => Has(i.id, i.count)))
+            if (!Pay(ids))
             {
                 return(false);
             }
-            foreach (var item in ids)
-            {
-                Pay(item.id, item.count);
-                Data.playerInfo.gold += GameTables.道具.Find(i => i.ID == item.id).Price * item.count;
-            }
+            Data.playerInfo.gold += ids.Sum(item => GameTables.道具.Find(i => i.ID == item.id).Price * item.count);
             return(true);
         }
 

@@ -2,7 +2,18 @@ namespace HDCQ
 {
     public partial class HDPlayer
     {
-        public void PromoteComboSkillGS(int skillId, int type) => throw new NotImplementedException();
-        public Task <bool> UpgrateComboSkill(int skillId) => throw new NotImplementedException();
+        public void PromoteComboSkillGS(int skillId, int type)
+        {
+            var grades = Data.playerServerData.comboGrades;
+            if (type == grades.GetValueOrDefault(skillId) + 1 && Pay(2, GameTables.Const("连携技升阶钻石") * type))
+            {
+                grades[skillId] = type;
+            }
+        }
+
+        public async Task <bool> UpgrateComboSkill(int skillId)
+        {
+            return(LevelUp(Data.playerServerData.comboLevels, skillId, 1, GameTables.Const("连携技升级金币")));
+        }
     }
 }

@@ -21,7 +21,7 @@ namespace HDCQ
                 return(false);
             }
             quest.done = true;
-            AddItems(GameTables.Items(row.Reward));
+            AddItems(row.Reward);
             return(true);
         }
 

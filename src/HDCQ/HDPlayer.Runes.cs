@@ -2,9 +2,42 @@ namespace HDCQ
 {
     public partial class HDPlayer
     {
-        public Task <bool> UnlockRuneSlot(byte index, int heroId) => throw new NotImplementedException();
-        public Task <bool> SetRuneItem(int heroId, byte index, int runeId) => throw new NotImplementedException();
-        public Task <bool> UpgradeRuneItem(int runeId) => throw new NotImplementedException();
-        public Task <UpgradeRuneRet> UpgradeRuneItemOneKey(int runeId) => throw new NotImplementedException();
+        public async Task <bool> UnlockRuneSlot(byte index, int heroId)
+        {
+            var hero = (await GetTeamInfo()).Find(h => h.id == heroId);
+            if (hero == null || index != hero.runes.Count || !Pay(2, GameTables.Const("符文槽钻石")))
+            {
+                return(false);
+            }
+            hero.runes.Add(0);
+            return(true);
+        }
+
+        public async Task <bool> SetRuneItem(int heroId, byte index, int runeId)
+        {
+            var hero = (await GetTeamInfo()).Find(h => h.id == heroId);
+            if (hero == null || index >= hero.runes.Count || !Has(runeId, 1))
+            {
+                return(false);
+            }
+            hero.runes[index] = runeId;
+            return(true);
+        }
+
+        public async Task <bool> UpgradeRuneItem(int runeId)
+        {
+            return(Has(runeId, 1) && LevelUp(Data.playerServerData.runeLevels, runeId, 1, GameTables.Const("符文升级金币")));
+        }
+
+        public async Task <UpgradeRuneRet> UpgradeRuneItemOneKey(int runeId)
+        {
+            var ret = new UpgradeRuneRet();
+            while (await UpgradeRuneItem(runeId))
+            {
+                ret.count++;
+            }
+            ret.level = Data.playerServerData.runeLevels.GetValueOrDefault(runeId);
+            return(ret);
+        }
     }
 }

@@ -219,6 +219,13 @@ namespace HDCQ
             }
         }
 
+        public List <Item> AddItems(string reward)
+        {
+            var items = GameTables.Items(reward);
+            AddItems(items);
+            return(items);
+        }
+
         public bool Has(int id, int count)
         {
             return((id == 1 ? Data.playerInfo.gold : id == 2 ? Data.playerInfo.diamond : Data.playerServerData.items.Where(i => i.id == id).Sum(i => i.count)) >= count);
@@ -232,6 +239,30 @@ namespace HDCQ
             }
             AddItems(new List <Item> { new Item(id, -count) });
             Data.playerServerData.items.RemoveAll(i => i.count == 0);
+            return(true);
+        }
+
+        public bool Pay(IEnumerable <Item> cost)
+        {
+            if (!cost.All(i => Has(i.id, i.count)))
+            {
+                return(false);
+            }
+            foreach (var item in cost)
+            {
+                Pay(item.id, item.count);
+            }
+            return(true);
+        }
+
+        public bool LevelUp(Dictionary <int, int> levels, int id, int currency, int cost)
+        {
+            var level = levels.GetValueOrDefault(id);
+            if (!Pay(currency, cost * (level + 1)))
+            {
+                return(false);
+            }
+            levels[id] = level + 1;
             return(true);
         }
     }

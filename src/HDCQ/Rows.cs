@@ -117,5 +117,18 @@ namespace HDCQ
         public List <Quest>             quests       = new List <Quest>();
         public List <int>               battleItems  = new List <int>();
         public MysteryShopInfo          mysteryShop  = new MysteryShopInfo();
+        public int                      level, battle, expedition, tower;
+        public DateTime                 expeditionTime;
+        public List <int>               chapters     = new List <int>();
+        public List <BattleEndResult>   autoFight    = new List <BattleEndResult>();
+        public List <SkyIslandProgress> skyIsland    = new List <SkyIslandProgress>();
+        public List <HeroInfo>          heroes       = new List <HeroInfo>();
+        public List <EquipInfo>         equips       = new List <EquipInfo>();
+        public List <EquipInfo>         skins        = new List <EquipInfo>();
+        public List <int>               wenZhang     = new List <int>();
+        public int                      wenZhangSkin;
+        public Dictionary <int, int>    runeLevels   = new Dictionary <int, int>();
+        public Dictionary <int, int>    comboLevels  = new Dictionary <int, int>();
+        public Dictionary <int, int>    comboGrades  = new Dictionary <int, int>();
     }
 }

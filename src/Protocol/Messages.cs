@@ -169,18 +169,41 @@ namespace Server.Protocol
         public List <int> ids;
     }
 
+    public class BattleEndResult
+    {
+        public List <Item> items;
+    }
+
+    public class SkyIslandProgress
+    {
+        public int type, mode;
+    }
+
+    public class HeroInfo
+    {
+        public int        id, skin;
+        public List <int> runes = new List <int>();
+    }
+
+    public class EquipInfo
+    {
+        public int id, type, level, star, hero;
+    }
+
+    public class UpgradeRuneRet
+    {
+        public int level, count;
+    }
+
     public class AutoTowerResult { }
     public class BattleDataRecive { }
-    public class BattleEndResult { }
     public class CSPvPMatch { }
     public class CSPvPRecord { }
     public class ChaoJiXingYunRet { }
     public class Chest { }
     public class DrewSkyMiniRet { }
-    public class EquipInfo { }
     public class Friend { }
     public class GuildJournal { }
-    public class HeroInfo { }
     public class HomeInfo { }
     public class IFeadBeastResult { }
     public class IGuildApplicationInfo { }
@@ -197,7 +220,6 @@ namespace Server.Protocol
     public class OccupyInfo { }
     public class PvPMatch { }
     public class PvPRecord { }
-    public class SkyIslandProgress { }
     public class StartAutoDig { }
     public class TenGetRet { }
     public class TowerBattleResult { }
@@ -205,7 +227,6 @@ namespace Server.Protocol
     public class TowerLoginInfo { }
     public class TowerMissonData { }
     public class TowerMonster { }
-    public class UpgradeRuneRet { }
     public class furnitureInfo { }
     public class sanxiaoStep { }
     public class SkyMini { }

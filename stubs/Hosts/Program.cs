@@ -18,7 +18,13 @@ namespace Hosts
         {
             lock (this)
             {
-                Writer.WriteLine(message.ToString(Formatting.None));
+                try
+                {
+                    Writer.WriteLine(message.ToString(Formatting.None));
+                }
+                catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException)
+                {
+                }
             }
         }
     }
