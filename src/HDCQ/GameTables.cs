@@ -112,7 +112,7 @@ namespace HDCQ
 
     public class table_宠物
     {
-        public int ID, SkillType, Quality;
+        public int ID, SkillType, Quality, Price;
     }
 
     public class table_体验

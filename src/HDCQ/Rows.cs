@@ -42,7 +42,11 @@ namespace HDCQ
     }
 
     public class Activity { }
-    public class PVPShipInfo { }
+    public class PVPShipInfo
+    {
+        public int        boat, cannon, ammunition;
+        public List <int> cannons = new List <int>();
+    }
 
     public class account
     {
@@ -130,5 +134,8 @@ namespace HDCQ
         public Dictionary <int, int>    runeLevels   = new Dictionary <int, int>();
         public Dictionary <int, int>    comboLevels  = new Dictionary <int, int>();
         public Dictionary <int, int>    comboGrades  = new Dictionary <int, int>();
+        public Dictionary <int, int>    therions     = new Dictionary <int, int>();
+        public int                      therion;
+        public PVPShipInfo              ship         = new PVPShipInfo();
     }
 }
