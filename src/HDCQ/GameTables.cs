@@ -20,6 +20,7 @@ namespace HDCQ
         public static List <table_英雄>         英雄;
         public static List <table_装备>         装备;
         public static List <table_皮肤>         皮肤;
+        public static List <table_宝箱>         宝箱;
 
         public static Filter                    NameFilter = new Filter();
         public static Filter                    ChatFilter = new Filter();
@@ -57,7 +58,7 @@ namespace HDCQ
             XiaoFeiRankItems           = 消费排行奖励.OrderBy(r => r.ID).ToList();
         }
 
-        private static string Constant(string name)
+        public static string Constant(string name)
         {
             return(常量.First(c => c.Name == name).Value);
         }
@@ -190,5 +191,11 @@ namespace HDCQ
     public class table_皮肤
     {
         public int ID, Hero, Price;
+    }
+
+    public class table_宝箱
+    {
+        public int    ID, Minutes;
+        public string Reward;
     }
 }

@@ -226,6 +226,12 @@ namespace HDCQ
             return(items);
         }
 
+        public int Daily(string name, int add)
+        {
+            var daily = Data.playerServerData.daily;
+            return(daily[name] = daily.GetValueOrDefault(name) + add);
+        }
+
         public bool Has(int id, int count)
         {
             return((id == 1 ? Data.playerInfo.gold : id == 2 ? Data.playerInfo.diamond : Data.playerServerData.items.Where(i => i.id == id).Sum(i => i.count)) >= count);

@@ -137,5 +137,14 @@ namespace HDCQ
         public Dictionary <int, int>    therions     = new Dictionary <int, int>();
         public int                      therion;
         public PVPShipInfo              ship         = new PVPShipInfo();
+        public List <Friend>            friends      = new List <Friend>();
+        public List <Notice>            notices      = new List <Notice>();
+        public List <long>              physicals    = new List <long>();
+        public PvPMatch                 pvpMatch;
+        public List <PvPRecord>         pvpRecords   = new List <PvPRecord>();
+        public bool                     boss;
+        public List <Chest>             chests       = new List <Chest>();
+        public List <int>               locksmiths   = new List <int>();
+        public int                      boxGold, boxExp, boxLevel;
     }
 }

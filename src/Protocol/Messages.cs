@@ -195,14 +195,37 @@ namespace Server.Protocol
         public int level, count;
     }
 
+    public class Notice
+    {
+        public long   uid;
+        public string name;
+    }
+
+    public class Friend : Notice { }
+    public class PvPMatch : Notice { }
+
+    public class PvPRecord : Notice
+    {
+        public bool win;
+    }
+
+    public class Chest
+    {
+        public int      id, type, locksmith;
+        public DateTime time;
+    }
+
+    public class MoneyTree
+    {
+        public int count, free;
+    }
+
     public class AutoTowerResult { }
     public class BattleDataRecive { }
     public class CSPvPMatch { }
     public class CSPvPRecord { }
     public class ChaoJiXingYunRet { }
-    public class Chest { }
     public class DrewSkyMiniRet { }
-    public class Friend { }
     public class GuildJournal { }
     public class HomeInfo { }
     public class IFeadBeastResult { }
@@ -215,11 +238,7 @@ namespace Server.Protocol
     public class IGuildPet { }
     public class Mining { }
     public class MiningDig { }
-    public class MoneyTree { }
-    public class Notice { }
     public class OccupyInfo { }
-    public class PvPMatch { }
-    public class PvPRecord { }
     public class StartAutoDig { }
     public class TenGetRet { }
     public class TowerBattleResult { }
