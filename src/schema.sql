@@ -12,10 +12,10 @@ create table if not exists pvpdata (uid bigint primary key, Division int, Divisi
 create table if not exists pet (uid bigint primary key, petList text, equipPetList text, unlockPet text);
 create table if not exists playerserverdata (uid bigint primary key, killBossCount int, states text, guMuStates text, limitedTypes text, items text,
     daily text, quests text, battleItems text, mysteryShop text,
-    level int, battle int, expedition int, tower int, expeditionTime datetime, chapters text, autoFight text, skyIsland text,
+    level int, battle int, expedition int, expeditionTime datetime, chapters text, autoFight text, skyIsland text,
     heroes text, equips text, skins text, wenZhang text, wenZhangSkin int, runeLevels text, comboLevels text, comboGrades text,
     therions text, therion int, ship text,
-    friends text, notices text, physicals text, pvpMatch text, pvpRecords text, boss bool, chests text, locksmiths text, boxGold int, boxExp int, boxLevel int);
+    friends text, notices text, physicals text, pvpMatch text, pvpRecords text, boss bool, chests text, locksmiths text, boxGold int, boxExp int, boxLevel int, towerInfo text);
 create table if not exists mail (uid bigint, id int, state int, title varchar(128), content text, items text, time datetime, primary key (uid, id));
 create table if not exists mailqueue (id int auto_increment primary key, uid bigint, title varchar(128), content text, items text, state int default 0);
 create table if not exists recharge (id bigint auto_increment primary key, uid bigint, money int, addDiamond int, lastDiamond int, state int default 0);

@@ -21,6 +21,7 @@ namespace HDCQ
         public static List <table_装备>         装备;
         public static List <table_皮肤>         皮肤;
         public static List <table_宝箱>         宝箱;
+        public static List <table_塔>           塔;
 
         public static Filter                    NameFilter = new Filter();
         public static Filter                    ChatFilter = new Filter();
@@ -196,6 +197,12 @@ namespace HDCQ
     public class table_宝箱
     {
         public int    ID, Minutes;
+        public string Reward;
+    }
+
+    public class table_塔
+    {
+        public int    ID;
         public string Reward;
     }
 }

@@ -25,7 +25,7 @@ namespace HDCQ
 
         public async Task <List <RankData> > GetTowerRank()
         {
-            return(Rank(p => p.Data.playerServerData.tower).Take(GameTables.Const("排行人数")).ToList());
+            return(Rank(p => p.Data.playerServerData.towerInfo.level).Take(GameTables.Const("排行人数")).ToList());
         }
 
         public async Task <List <RankData> > GetRankList(RankType rankType, int page, int count)

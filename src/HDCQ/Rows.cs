@@ -121,7 +121,7 @@ namespace HDCQ
         public List <Quest>             quests       = new List <Quest>();
         public List <int>               battleItems  = new List <int>();
         public MysteryShopInfo          mysteryShop  = new MysteryShopInfo();
-        public int                      level, battle, expedition, tower;
+        public int                      level, battle, expedition;
         public DateTime                 expeditionTime;
         public List <int>               chapters     = new List <int>();
         public List <BattleEndResult>   autoFight    = new List <BattleEndResult>();
@@ -146,5 +146,6 @@ namespace HDCQ
         public List <Chest>             chests       = new List <Chest>();
         public List <int>               locksmiths   = new List <int>();
         public int                      boxGold, boxExp, boxLevel;
+        public TowerLoginInfo           towerInfo    = new TowerLoginInfo();
     }
 }

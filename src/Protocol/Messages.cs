@@ -220,7 +220,33 @@ namespace Server.Protocol
         public int count, free;
     }
 
-    public class AutoTowerResult { }
+    public class TowerLoginInfo
+    {
+        public int                   level, floor, battle, auto, hp = 100;
+        public DateTime              autoTime;
+        public List <int>            buffs = new List <int>();
+        public Dictionary <int, int> items = new Dictionary <int, int>();
+        public List <TowerMonster>   monsters;
+    }
+
+    public class TowerInfo
+    {
+        public int                 level;
+        public List <TowerMonster> monsters;
+    }
+
+    public class TowerMonster
+    {
+        public int id, hp;
+    }
+
+    public class TowerMissonData
+    {
+        public int id;
+    }
+
+    public class TowerBattleResult : BattleEndResult { }
+    public class AutoTowerResult : BattleEndResult { }
     public class BattleDataRecive { }
     public class CSPvPMatch { }
     public class CSPvPRecord { }
@@ -241,11 +267,6 @@ namespace Server.Protocol
     public class OccupyInfo { }
     public class StartAutoDig { }
     public class TenGetRet { }
-    public class TowerBattleResult { }
-    public class TowerInfo { }
-    public class TowerLoginInfo { }
-    public class TowerMissonData { }
-    public class TowerMonster { }
     public class furnitureInfo { }
     public class sanxiaoStep { }
     public class SkyMini { }
