@@ -61,8 +61,9 @@ namespace HDCQ
 
         public void OnNewUserLogin()
         {
-            Data.playerInfo.gold    += GameTables.Const("新手金币");
-            Data.playerInfo.diamond += GameTables.Const("新手钻石");
+            Data.playerInfo.gold     += GameTables.Const("新手金币");
+            Data.playerInfo.diamond  += GameTables.Const("新手钻石");
+            Data.playerInfo.physical  = GameTables.Const("体力上限");
         }
 
         public Task <LoginInitResult> Login()

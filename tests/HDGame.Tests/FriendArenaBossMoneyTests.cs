@@ -10,7 +10,7 @@ public class FriendArenaBossMoneyTests
         b.Call("AddFriend", (int)a.Account);
         a.Call("SendAllFriendsPhysical");
         b.Call("ReceiveFriendPhysical", (int)a.Account);
-        Assert.Equal(5, b.Player.Data.playerInfo.physical);
+        Assert.Equal(105, b.Player.Data.playerInfo.physical);
     }
 
     [Fact]

@@ -4,13 +4,12 @@ public class StageRankSkyTests
     public void Stages()
     {
         using var c = new Client();
-        Service.Do(() => c.Player.Data.playerInfo.physical = 12).Wait();
         c.Call("Openchapter", 1);
         Assert.Equal(-1, (int)c.Call("StartSanxiaoBattle", 2));
-        Assert.Equal(7, (int)c.Call("StartSanxiaoBattle", 1));
+        Assert.Equal(95, (int)c.Call("StartSanxiaoBattle", 1));
         Assert.Equal(100, (int)c.Call("EndSanxiaoBattle", 1, null, 1, null, null)["items"][0]["count"]);
         Assert.Single(c.Call("SweepBattle", 1, 1, false));
-        Assert.Equal(JTokenType.Null, c.Call("SweepBattle", 1, 1, false).Type);
+        Assert.Equal(JTokenType.Null, c.Call("SweepBattle", 1, 99, false).Type);
         Assert.Equal(1200, (int)c.Call("GetPlayerInfo")["gold"]);
     }
 

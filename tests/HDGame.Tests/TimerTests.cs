@@ -115,9 +115,10 @@ public class TimerTests
         {
             Guild.Guilds[2] = new Guild { id = 2, name = "tick" };
             Guild.Guilds[2].ClearDataWhenNewDay();
-            HDGameService.previousSample = DateTime.Now.AddMinutes(-31);
-            HDGameService.previous       = DateTime.Now.AddMinutes(-2);
-            GameTables.DailyResetTime    = DateTime.Now.AddMinutes(-1).TimeOfDay;
+            HDGameService.previousSample           = DateTime.Now.AddMinutes(-31);
+            HDGameService.previous                 = DateTime.Now.AddMinutes(-2);
+            GameTables.DailyResetTime              = DateTime.Now.AddMinutes(-1).TimeOfDay;
+            client.Player.Data.playerInfo.physical = 0;
         }).Wait();
         Service.Tick();
         Service.Until(() => client.Player.Data.playerInfo.physical > 0 && Global.ResetNum > resetNum);
