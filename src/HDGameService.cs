@@ -1043,7 +1043,7 @@ namespace Game
         {
             int succeedCount = 0;
             int failedCount  = 0;
-            foreach (var player in Dao.AllPlayer)
+            foreach (var player in Dao.AllPlayer.ToArray())
             {
                 try
                 {

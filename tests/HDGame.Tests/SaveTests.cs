@@ -18,7 +18,11 @@ public class SaveTests
         }).Wait();
         var log = ConsoleTests.Logged(() =>
         {
-            Service.Do(() => Service.Cmd.save()).Wait();
+            Service.Do(() =>
+            {
+                Service.Cmd.save();
+                Dao.AllPlayer.Add(0, good.Player);
+            }).Wait();
             Service.Until(() => Global.ResetNum == Service.Scalar <int>("select resetNum v from global;"));
         });
         Assert.Matches("save finished, succeed: [1-9][0-9]*, failed: 1", log);
@@ -31,6 +35,7 @@ public class SaveTests
             Guild.Guilds.Clear();
             Home.Homes.Clear();
             Dao.AllPlayer.Remove(good.Account);
+            Dao.AllPlayer.Remove(0);
             Global.LoadFromDatabase();
             Dao.LoadRankData();
             Dao.LoadAccounts();
