@@ -2,7 +2,7 @@ namespace HDCQ
 {
     public partial class HDPlayer
     {
-        public async Task <HDCQ.PVPShipInfo> GetPVPShipInfoBuUid(int uid)
+        public async Task <PVPShipInfo> GetPVPShipInfoBuUid(int uid)
         {
             return(Dao.AllPlayer.GetValueOrDefault(uid)?.Data.playerServerData.ship);
         }
@@ -14,7 +14,7 @@ namespace HDCQ
 
         public async Task BuyPvPCount()
         {
-            if (Pay(2, GameTables.Const("竞技场次数钻石")))
+            if (Pay((int)ItemType.钻石, GameTables.Const("竞技场次数钻石")))
             {
                 Daily("竞技场", -1);
             }

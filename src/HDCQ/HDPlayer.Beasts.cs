@@ -4,7 +4,7 @@ namespace HDCQ
     {
         public async Task <List <Item> > BuyTherion()
         {
-            if (!Pay(2, GameTables.Const("神兽钻石")))
+            if (!Pay((int)ItemType.钻石, GameTables.Const("神兽钻石")))
             {
                 return(null);
             }
@@ -17,7 +17,7 @@ namespace HDCQ
         {
             if (Data.playerServerData.therions.ContainsKey(therionID))
             {
-                LevelUp(Data.playerServerData.therions, therionID, 1, GameTables.Const("神兽升级金币"));
+                LevelUp(Data.playerServerData.therions, therionID, (int)ItemType.金钱, GameTables.Const("神兽升级金币"));
             }
         }
 

@@ -22,7 +22,7 @@ namespace HDCQ
 
         public async Task ClickBox(List <Item> item)
         {
-            AddItems(item.Where(i => i.id == 1 && i.count <= GameTables.Const("点箱金币")).ToList());
+            AddItems(item.Where(i => i.id == (int)ItemType.金钱 && i.count <= GameTables.Const("点箱金币")).ToList());
         }
 
         public async Task AddChest(List <Chest> chest)
@@ -37,7 +37,7 @@ namespace HDCQ
         public async Task UnlockLocksmiths(int id)
         {
             var locksmiths = Data.playerServerData.locksmiths;
-            if (!locksmiths.Contains(id) && Pay(2, GameTables.Const("锁匠钻石")))
+            if (!locksmiths.Contains(id) && Pay((int)ItemType.钻石, GameTables.Const("锁匠钻石")))
             {
                 locksmiths.Add(id);
             }
@@ -57,7 +57,7 @@ namespace HDCQ
         public async Task <List <Item> > FasterUnlockChest(int chestId, int money, int id)
         {
             var chest = Data.playerServerData.chests.Find(c => c.id == chestId && c.locksmith > 0);
-            if (chest == null || !Pay(2, GameTables.Const("加速钻石")))
+            if (chest == null || !Pay((int)ItemType.钻石, GameTables.Const("加速钻石")))
             {
                 return(null);
             }

@@ -5,7 +5,7 @@ namespace HDCQ
         public void PromoteComboSkillGS(int skillId, int type)
         {
             var grades = Data.playerServerData.comboGrades;
-            if (type == grades.GetValueOrDefault(skillId) + 1 && Pay(2, GameTables.Const("连携技升阶钻石") * type))
+            if (type == grades.GetValueOrDefault(skillId) + 1 && Pay((int)ItemType.钻石, GameTables.Const("连携技升阶钻石") * type))
             {
                 grades[skillId] = type;
             }
@@ -13,7 +13,7 @@ namespace HDCQ
 
         public async Task <bool> UpgrateComboSkill(int skillId)
         {
-            return(LevelUp(Data.playerServerData.comboLevels, skillId, 1, GameTables.Const("连携技升级金币")));
+            return(LevelUp(Data.playerServerData.comboLevels, skillId, (int)ItemType.金钱, GameTables.Const("连携技升级金币")));
         }
     }
 }

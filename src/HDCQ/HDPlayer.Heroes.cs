@@ -40,7 +40,7 @@ namespace HDCQ
         public async Task <bool> UpgradeEquip(int id)
         {
             var equip = Data.playerServerData.equips.Find(e => e.id == id);
-            if (equip == null || !Pay(1, GameTables.Const("装备升级金币") * (equip.level + 1)))
+            if (equip == null || !Pay((int)ItemType.金钱, GameTables.Const("装备升级金币") * (equip.level + 1)))
             {
                 return(false);
             }
@@ -87,7 +87,7 @@ namespace HDCQ
         public async Task <EquipInfo> BuySkin(int type)
         {
             var row = GameTables.皮肤.Find(s => s.ID == type);
-            if (!Pay(2, row.Price))
+            if (!Pay((int)ItemType.钻石, row.Price))
             {
                 return(null);
             }
@@ -114,7 +114,7 @@ namespace HDCQ
         public async Task <int> ShengXing(int skin, bool useItem)
         {
             var equip = Data.playerServerData.skins.Find(s => s.id == skin);
-            if (equip == null || !(useItem ? Pay(GameTables.Const("升星道具"), 1) : Pay(2, GameTables.Const("升星钻石"))))
+            if (equip == null || !(useItem ? Pay(GameTables.Const("升星道具"), 1) : Pay((int)ItemType.钻石, GameTables.Const("升星钻石"))))
             {
                 return(-1);
             }
@@ -138,7 +138,7 @@ namespace HDCQ
         public async Task <bool> BuyWenZhangSkin(int id)
         {
             var owned = Data.playerServerData.wenZhang;
-            if (owned.Contains(id) || !Pay(2, GameTables.Const("文章钻石")))
+            if (owned.Contains(id) || !Pay((int)ItemType.钻石, GameTables.Const("文章钻石")))
             {
                 return(false);
             }

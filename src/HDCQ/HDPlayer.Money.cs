@@ -20,7 +20,7 @@ namespace HDCQ
 
         public async Task <bool> UpgradeMoneyBox()
         {
-            if (!Pay(2, GameTables.Const("存钱罐升级钻石") * (Data.playerServerData.boxLevel + 1)))
+            if (!Pay((int)ItemType.钻石, GameTables.Const("存钱罐升级钻石") * (Data.playerServerData.boxLevel + 1)))
             {
                 return(false);
             }
@@ -30,7 +30,7 @@ namespace HDCQ
 
         public async Task <Item> CollectMoney()
         {
-            var gold = new Item(1, Data.playerServerData.boxGold);
+            var gold = new Item((int)ItemType.金钱, Data.playerServerData.boxGold);
             await SaveMoneyBox(gold.count, 0);
             return(gold);
         }
@@ -42,7 +42,7 @@ namespace HDCQ
 
         public async Task <int> ShakeMoneyTree()
         {
-            if (Daily("摇钱树", 0) >= GameTables.Const("摇钱树免费") && !Pay(2, GameTables.Const("摇钱树钻石")))
+            if (Daily("摇钱树", 0) >= GameTables.Const("摇钱树免费") && !Pay((int)ItemType.钻石, GameTables.Const("摇钱树钻石")))
             {
                 return(-1);
             }

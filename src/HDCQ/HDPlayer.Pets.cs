@@ -28,7 +28,7 @@ namespace HDCQ
         public async Task <bool> BuyPet(int petid)
         {
             var row = GameTables.宠物.Find(p => p.ID == petid);
-            return(Pet(petid) == null && row.Price > 0 && Pay(2, row.Price) && AddPet(petid));
+            return(Pet(petid) == null && row.Price > 0 && Pay((int)ItemType.钻石, row.Price) && AddPet(petid));
         }
 
         public async Task <bool> UnlockPet(int petskillnumber)
@@ -44,12 +44,12 @@ namespace HDCQ
 
         public async Task UpgradePet(int petid)
         {
-            RaisePet(petid, new[] { new Item(1, GameTables.Const("宠物升级金币")) }, 1, 0);
+            RaisePet(petid, new[] { new Item((int)ItemType.金钱, GameTables.Const("宠物升级金币")) }, 1, 0);
         }
 
         public async Task <PetData> UpgradePet2(int id)
         {
-            return(RaisePet(id, new[] { new Item(2, GameTables.Const("宠物升级钻石")) }, 1, 0));
+            return(RaisePet(id, new[] { new Item((int)ItemType.钻石, GameTables.Const("宠物升级钻石")) }, 1, 0));
         }
 
         public async Task <PetData> PromotePet(int id, Item[] arrs)
@@ -77,7 +77,7 @@ namespace HDCQ
         {
             if (Data.pet.equipPetList.Contains(petId))
             {
-                Pay(2, GameTables.Const("宠物技能钻石"));
+                Pay((int)ItemType.钻石, GameTables.Const("宠物技能钻石"));
             }
         }
     }

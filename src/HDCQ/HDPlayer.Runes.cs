@@ -5,7 +5,7 @@ namespace HDCQ
         public async Task <bool> UnlockRuneSlot(byte index, int heroId)
         {
             var hero = (await GetTeamInfo()).Find(h => h.id == heroId);
-            if (hero == null || index != hero.runes.Count || !Pay(2, GameTables.Const("符文槽钻石")))
+            if (hero == null || index != hero.runes.Count || !Pay((int)ItemType.钻石, GameTables.Const("符文槽钻石")))
             {
                 return(false);
             }
@@ -26,7 +26,7 @@ namespace HDCQ
 
         public async Task <bool> UpgradeRuneItem(int runeId)
         {
-            return(Has(runeId, 1) && LevelUp(Data.playerServerData.runeLevels, runeId, 1, GameTables.Const("符文升级金币")));
+            return(Has(runeId, 1) && LevelUp(Data.playerServerData.runeLevels, runeId, (int)ItemType.金钱, GameTables.Const("符文升级金币")));
         }
 
         public async Task <UpgradeRuneRet> UpgradeRuneItemOneKey(int runeId)

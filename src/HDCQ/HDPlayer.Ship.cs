@@ -5,7 +5,7 @@ namespace HDCQ
         public async Task BuyCannon(int cannonid)
         {
             var ship = Data.playerServerData.ship;
-            if (!ship.cannons.Contains(cannonid) && Pay(1, GameTables.Const("大炮金币") * cannonid))
+            if (!ship.cannons.Contains(cannonid) && Pay((int)ItemType.金钱, GameTables.Const("大炮金币") * cannonid))
             {
                 ship.cannons.Add(cannonid);
             }
@@ -22,7 +22,7 @@ namespace HDCQ
 
         public async Task BuyAmmunition(int ammunition)
         {
-            if (Pay(1, GameTables.Const("弹药金币") * ammunition))
+            if (Pay((int)ItemType.金钱, GameTables.Const("弹药金币") * ammunition))
             {
                 Data.playerServerData.ship.ammunition += ammunition;
             }
@@ -31,7 +31,7 @@ namespace HDCQ
         public async Task UpgradeBoat(List <Item> materialList, int gold)
         {
             var ship = Data.playerServerData.ship;
-            if (gold >= GameTables.Const("船升级金币") * (ship.boat + 1) && Pay(materialList.Append(new Item(1, gold)).ToList()))
+            if (gold >= GameTables.Const("船升级金币") * (ship.boat + 1) && Pay(materialList.Append(new Item((int)ItemType.金钱, gold)).ToList()))
             {
                 ship.boat++;
             }

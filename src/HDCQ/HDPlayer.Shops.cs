@@ -26,7 +26,7 @@ namespace HDCQ
         public async Task <MysteryShopInfo> RefreshMysteryShop(bool refresh)
         {
             var shop = Data.playerServerData.mysteryShop;
-            if (refresh && !Pay(2, GameTables.Const("神秘商店刷新")))
+            if (refresh && !Pay((int)ItemType.钻石, GameTables.Const("神秘商店刷新")))
             {
                 return(null);
             }

@@ -72,7 +72,7 @@ namespace HDCQ
 
         public async Task <bool> BattleRevival(int count)
         {
-            return(Pay(2, count * GameTables.Const("复活钻石")));
+            return(Pay((int)ItemType.钻石, count * GameTables.Const("复活钻石")));
         }
 
         public async Task <bool> StartExpedition(int id)
@@ -101,7 +101,7 @@ namespace HDCQ
 
         public async Task <bool> BuyActivityBattleCount()
         {
-            if (!Pay(2, GameTables.Const("节日副本钻石")))
+            if (!Pay((int)ItemType.钻石, GameTables.Const("节日副本钻石")))
             {
                 return(false);
             }

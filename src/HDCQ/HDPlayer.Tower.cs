@@ -70,8 +70,8 @@ namespace HDCQ
 
         public async Task <Item> FasterAutoTower()
         {
-            var cost = new Item(2, GameTables.Const("扫塔加速钻石"));
-            if (Tower.auto == 0 || !Pay(2, cost.count))
+            var cost = new Item((int)ItemType.钻石, GameTables.Const("扫塔加速钻石"));
+            if (Tower.auto == 0 || !Pay(cost.id, cost.count))
             {
                 return(null);
             }
@@ -120,7 +120,7 @@ namespace HDCQ
 
         public async Task BuyTowerBattle()
         {
-            if (Pay(2, GameTables.Const("塔次数钻石")))
+            if (Pay((int)ItemType.钻石, GameTables.Const("塔次数钻石")))
             {
                 Daily("塔", -1);
             }

@@ -235,7 +235,7 @@ namespace HDCQ
 
         public bool Has(int id, int count)
         {
-            return((id == 1 ? Data.playerInfo.gold : id == 2 ? Data.playerInfo.diamond : Data.playerServerData.items.Where(i => i.id == id).Sum(i => i.count)) >= count);
+            return((id == (int)ItemType.金钱 ? Data.playerInfo.gold : id == (int)ItemType.钻石 ? Data.playerInfo.diamond : Data.playerServerData.items.Where(i => i.id == id).Sum(i => i.count)) >= count);
         }
 
         public bool Pay(int id, int count)
